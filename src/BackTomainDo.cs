@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// A click on this object calls BackToMainDo.
+/// </summary>
+public class BackTomainDo : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+        GameFrame.Extend.AddClickUp(gameObject, Ba);
+	}
+
+    private void Ba(GameObject g)
+    {
+        GameFrame.UIManager.instance.BackToMainDo();
+    }
+}

@@ -1,0 +1,32 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using DG.Tweening;
+
+public class ShowDelaydes : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+        StartCoroutine(DDDDD());
+
+    }
+
+
+    /// <summary>
+    /// After 2s, starts a 0.6s fade on each direct child's SpriteRenderer, then destroys this
+    /// object.
+    /// </summary>
+    IEnumerator DDDDD()
+    {
+        yield return new WaitForSeconds(2);
+        foreach(Transform t in transform)
+        {
+            SpriteRenderer s = t.GetComponent<SpriteRenderer>();
+            if (s != null)
+            {
+                s.DOFade(0, .6f);
+            }
+        }
+        Destroy(gameObject);
+    }
+}
