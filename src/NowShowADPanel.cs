@@ -125,7 +125,7 @@ public class NowShowADPanel : MonoBehaviour
     {
         // Destroy is hooked to OnKill, so it runs when the 0.4 s tween finishes or when the tween
         // is killed early.
-        root.DOScale(new Vector3(1, 1, 1), 0.4f).SetEase(Ease.InBack).OnKill(() => { Destroy(gameObject); });
+        root.DOScale(Vector3.zero, 0.4f).SetEase(Ease.InBack).OnKill(() => { Destroy(gameObject); });
     }
 
     // Update is called once per frame

@@ -14,7 +14,7 @@ public class ShowDelaydes : MonoBehaviour {
 
     /// <summary>
     /// After 2s, starts a 0.6s fade on each direct child's SpriteRenderer, then destroys this
-    /// object.
+    /// object once the fade has run.
     /// </summary>
     IEnumerator DDDDD()
     {
@@ -27,6 +27,7 @@ public class ShowDelaydes : MonoBehaviour {
                 s.DOFade(0, .6f);
             }
         }
+        yield return new WaitForSeconds(.6f);
         Destroy(gameObject);
     }
 }

@@ -145,7 +145,7 @@ namespace GameFrame
         private void UpdateTipsContent()
         {
             ima_Tips.sprite = Resources.Load<Sprite>("Tips" + level + "/T" + activeTipsID);
-            string total = (new TipsInfo(1, activeTipsID + 1, Application.systemLanguage)).total;
+            string total = (new TipsInfo(level, activeTipsID + 1, Application.systemLanguage)).total;
             if (ReadXml.tipsAll.ContainsKey(total))
             {
                 text_Tips.text = ReadXml.tipsAll[total];

@@ -309,6 +309,8 @@ namespace GameFrame
         {
             unityADButton.onClick.AddListener(delegate ()
             {
+                if (!isFree) return;
+                ShowUnityADPanel();
             });
         }
 
