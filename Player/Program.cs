@@ -38,8 +38,9 @@ public static class Program
     }
 
     /// <summary>The main scene that the scripts expect: a camera, GameController with Main and
-    /// Secondary, SoundsManager with blank clips, and the Canvas with UIManager and four tool slots.</summary>
-    public static void BuildScene(string sceneFile)
+    /// Secondary, SoundsManager with blank clips, and the Canvas with UIManager and four tool slots.
+    /// Returns the root of the scene file, if one is given.</summary>
+    public static GameObject BuildScene(string sceneFile)
     {
         new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
         var controller = new GameObject("GameController").AddComponent<GameController>();
@@ -55,7 +56,7 @@ public static class Program
         Transform tools = Engine.Load(Path.Combine(AppContext.BaseDirectory, "Canvas.xml")).transform.Find("Tools");
         for (int i = 0; i < 4; i++)
             UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIRes/EmptyTool"), tools, false).transform.localPosition = new Vector3(0, -1.2f * i);
-        if (sceneFile != null) Engine.Load(sceneFile);
+        return sceneFile == null ? null : Engine.Load(sceneFile);
     }
 
     /// <summary>Each active object indented under its parent, with its position, its scale when not
