@@ -20,19 +20,21 @@ public static class Program
         {
             string[] words = line.Trim().Split(' ', 2);
             string arg = words.Length > 1 ? words[1].Trim() : string.Empty;
-            GameObject go = arg == string.Empty ? null : GameObject.Find(arg);
-            if (words[0] == string.Empty) continue;
-            if ((words[0] == "click" || words[0] == "show" && arg != string.Empty) && go == null)
-                Console.WriteLine("no active object " + arg);
-            else if (words[0] == "click")
-                Engine.Click(go);
+            if (words[0] == "click" || words[0] == "show" && arg != string.Empty)
+            {
+                GameObject go = GameObject.Find(arg);
+                if (go == null)
+                    Console.WriteLine("no active object " + arg);
+                else if (words[0] == "click")
+                    Engine.Click(go);
+                else
+                    Show(go.transform, 0);
+            }
             else if (words[0] == "wait" && float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
                 Engine.Wait(seconds);
-            else if (words[0] == "show" && go != null)
-                Show(go.transform, 0);
             else if (words[0] == "show")
                 foreach (GameObject root in SceneManager.GetActiveScene().GetRootGameObjects()) Show(root.transform, 0);
-            else
+            else if (words[0] != string.Empty)
                 Console.WriteLine("unknown command: " + line + " (click PATH, wait SECONDS, show [PATH])");
         }
     }

@@ -29,7 +29,7 @@ namespace UnityEngine
         internal static int building, frameCount;
         internal static double time;
         internal static string activeScene = "Game", sceneToLoad;
-        const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        internal const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         /// <summary>One frame: Start, Update, Invoke timers, coroutines, then destroys and scene loads.</summary>
         public static void Frame(float deltaTime)
@@ -344,13 +344,13 @@ namespace UnityEngine
         {
             for (Type t = o.GetType(); t != null; t = t.BaseType)
             {
-                var f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                var f = t.GetField(name, Engine.All);
                 if (f != null)
                 {
                     f.SetValue(o, Parse(f.FieldType, value, root));
                     return;
                 }
-                var p = t.GetProperty(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                var p = t.GetProperty(name, Engine.All);
                 if (p != null)
                 {
                     p.SetValue(o, Parse(p.PropertyType, value, root));
@@ -393,6 +393,7 @@ namespace UnityEngine
     public static class Resources
     {
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
+        static readonly Dictionary<string, string> files = new Dictionary<string, string>();
 
         public static Object Load(string path) => Load(path, null);
 
@@ -400,8 +401,11 @@ namespace UnityEngine
 
         internal static Object Load(string path, Type type)
         {
-            string dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path));
-            string file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
+            if (!files.TryGetValue(path, out string file))
+            {
+                string dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path));
+                files[path] = file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
+            }
             if (file == null) return null;
             string ext = Path.GetExtension(file);
             type = type ?? (ext == ".prefab" ? typeof(GameObject) : ext == ".asset" ? typeof(ScriptableObject) : typeof(TextAsset));

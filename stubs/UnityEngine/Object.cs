@@ -80,7 +80,7 @@ namespace UnityEngine
 
         /// <summary>An active object whose path from its root is, or ends with, the given path.</summary>
         public static GameObject Find(string path)
-            => Engine.Objects().FirstOrDefault(g => g.activeInHierarchy && (Engine.PathOf(g) == path || Engine.PathOf(g).EndsWith("/" + path)));
+            => Engine.Objects().FirstOrDefault(g => g.activeInHierarchy && ("/" + Engine.PathOf(g)).EndsWith("/" + path));
     }
 
     public class Component : Object
