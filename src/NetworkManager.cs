@@ -25,7 +25,7 @@ public class NetworkManager
             request.UserAgent = "Mozilla/5.0 (compatible; MSIE 10.0; Windows NT 6.1; Trident/6.0)";
             request.ContentType = "application/x-www-form-urlencoded";
             request.CachePolicy = new System.Net.Cache.RequestCachePolicy(System.Net.Cache.RequestCacheLevel.NoCacheNoStore);
-            var response = (HttpWebResponse)(await Task.Factory.FromAsync<WebResponse>(request.BeginGetResponse, request.EndGetResponse, null));
+            using var response = (HttpWebResponse)(await Task.Factory.FromAsync<WebResponse>(request.BeginGetResponse, request.EndGetResponse, null));
             if (response.StatusCode == HttpStatusCode.OK)
             {
                 string todaysDates = response.Headers["date"];
@@ -36,10 +36,8 @@ public class NetworkManager
             }
             else
             {
-                var result = await Task.Factory.StartNew(() =>
-                {
-                    return new UnityEngine.WWW("http://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=1");
-                });
+                var result = new UnityEngine.WWW("http://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=1");
+                while (!result.isDone) await Task.Delay(10);
                 // The first two characters are dropped and the rest is read as milliseconds after
                 // the Unix epoch.
                 string raw_time = result.text.Substring(2);
@@ -72,7 +70,7 @@ public class NetworkManager
             var request = (HttpWebRequest)WebRequest.Create("http://icanhazip.com/");
             request.Method = "GET";
             request.CachePolicy = new System.Net.Cache.RequestCachePolicy(System.Net.Cache.RequestCacheLevel.NoCacheNoStore);
-            var response = (HttpWebResponse)(await Task.Factory.FromAsync<WebResponse>(request.BeginGetResponse, request.EndGetResponse, null));
+            using var response = (HttpWebResponse)(await Task.Factory.FromAsync<WebResponse>(request.BeginGetResponse, request.EndGetResponse, null));
             if (response.StatusCode == HttpStatusCode.OK)
             {
                 var reader = new StreamReader(response.GetResponseStream());
@@ -97,7 +95,7 @@ public class NetworkManager
             var request = (HttpWebRequest)WebRequest.Create("http://ip-api.com/xml/" + ip);
             request.Method = "GET";
             request.CachePolicy = new System.Net.Cache.RequestCachePolicy(System.Net.Cache.RequestCacheLevel.NoCacheNoStore);
-            var response = (HttpWebResponse)(await Task.Factory.FromAsync<WebResponse>(request.BeginGetResponse, request.EndGetResponse, null));
+            using var response = (HttpWebResponse)(await Task.Factory.FromAsync<WebResponse>(request.BeginGetResponse, request.EndGetResponse, null));
             if (response.StatusCode == HttpStatusCode.OK)
             {
                 var reader = new StreamReader(response.GetResponseStream());

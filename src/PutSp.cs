@@ -20,11 +20,12 @@ public class PutSp : MonoBehaviour, IPointerClickHandler
         PutT();
     }
     /// <summary>
-    /// Reacts only when the selected tool's name equals putName. Any other click does nothing.
+    /// Reacts only when the selected tool's name equals putName and show is still hidden. Any other
+    /// click does nothing, so the load sequence starts once.
     /// </summary>
     void PutT()
     {
-        if (UIManager.instance.GetCurrentToolName() == putName)
+        if (UIManager.instance.GetCurrentToolName() == putName && !show.activeSelf)
         {
             show.SetActive(true);
             // Fades show in from clear over 0.4s. The load sequence starts when that fade ends.

@@ -149,7 +149,7 @@ public class XianSuoBenFun : MonoBehaviour {
 		Transform showT = right.Find (finalName);
 		showT.SetParent (left);
 		PlayerPrefs.SetInt (finalName,6);
-		foreach (Transform t in rightChoosing) {
+		foreach (Transform t in rightChoosing.ToArray()) {
 			PlayerPrefs.SetInt (t.name, -6);
 			t.gameObject.SetActive (false);
 			yield return null;

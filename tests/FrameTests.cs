@@ -60,7 +60,9 @@ public class FrameTests
     public void CoinPanelGivesThreeCoinsAVideoOrTheNoVideoPanel()
     {
         Game.Start();
-        Game.Click("Options/GoldButton", 1);
+        Game.Click("Options/GoldButton", 0.1f);
+        Game.Click("UnityADPanel(Clone)/Panel/Close", 1);
+        Assert.NotNull(Game.Find("UnityADPanel(Clone)"));
         Game.Click("UnityADPanel(Clone)/Panel/Close", 1);
         Assert.Null(Game.Find("UnityADPanel(Clone)"));
         Game.Click("Canvas/UnityADButton", 1);

@@ -455,7 +455,9 @@ namespace GameFrame
                 Transform oldTr = instance.currentOpenPanel;
                 instance.currentOpenPanel.DOScale(0, 0.2f).OnKill(delegate ()
                 {
-                    Destroy(oldTr.gameObject);
+                    // ShowToolPanel may already have destroyed it.
+                    if (oldTr != null)
+                        Destroy(oldTr.gameObject);
                 });
             }
             // Input stays locked until the pop-in finishes.

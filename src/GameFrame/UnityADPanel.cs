@@ -33,8 +33,9 @@ namespace GameFrame
             Button closeBtn = transform.Find("Panel/Close").GetComponent<Button>();
             closeBtn.onClick.AddListener(delegate ()
             {
-                // Disabled so repeat taps during the shrink do nothing.
-                closeBtn.interactable = false;
+                // Disabled only when the panel closes, so repeat taps during the shrink do nothing
+                // and a tap while the UI is busy can be repeated.
+                if (UIManager.instance.isFree) closeBtn.interactable = false;
                 CloseGoldPanel();
             });
             UpdateExplainText();

@@ -209,22 +209,29 @@ namespace UnityEngine
                 .Where(h => h.distance >= 0).OrderBy(h => h.distance).ToArray();
     }
 
-    /// <summary>Fetches the address at once through HttpWebRequest; a failure leaves text empty.</summary>
+    /// <summary>Starts fetching the address through HttpWebRequest in the background, as Unity's WWW
+    /// downloads: text is empty until isDone; a failure leaves it empty.</summary>
     public class WWW : IDisposable
     {
-        public string text { get; } = string.Empty;
+        private readonly System.Threading.Tasks.Task<string> download;
+        public bool isDone => download.IsCompleted;
+        public string text => isDone ? download.Result : string.Empty;
 
         public WWW(string url)
         {
-            try
+            download = System.Threading.Tasks.Task.Run(() =>
             {
-                using (var response = WebRequest.Create(url).GetResponse())
-                using (var reader = new StreamReader(response.GetResponseStream()))
-                    text = reader.ReadToEnd();
-            }
-            catch (WebException)
-            {
-            }
+                try
+                {
+                    using (var response = WebRequest.Create(url).GetResponse())
+                    using (var reader = new StreamReader(response.GetResponseStream()))
+                        return reader.ReadToEnd();
+                }
+                catch (WebException)
+                {
+                    return string.Empty;
+                }
+            });
         }
 
         public void Dispose() { }
