@@ -11,11 +11,7 @@ namespace GameFrame
 
         public TipsInfo(int level, int page, SystemLanguage language)
         {
-            string langType = "美国";
-            if (language == SystemLanguage.ChineseSimplified || language == SystemLanguage.ChineseTraditional || language == SystemLanguage.Chinese)
-                langType = "中国";
-            else if (language == SystemLanguage.Japanese)
-                langType = "日本";
+            string langType = Language.Pick(language, "中国", "日本", "美国");
             total = level + "Tips" + page + langType;
         }
     }
