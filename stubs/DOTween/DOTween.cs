@@ -8,7 +8,7 @@ using Object = UnityEngine.Object;
 
 namespace DG.Tweening
 {
-    public enum Ease { Linear, OutQuad, InBack, OutBack }
+    public enum Ease { OutQuad, InBack, OutBack }
     public enum LoopType { Restart, Yoyo }
     public delegate void TweenCallback();
 
@@ -51,7 +51,6 @@ namespace DG.Tweening
             const float s = 1.70158f;
             switch (ease)
             {
-                case Ease.Linear: return f;
                 case Ease.InBack: return f * f * ((s + 1) * f - s);
                 case Ease.OutBack: return 1 + (s + 1) * (f - 1) * (f - 1) * (f - 1) + s * (f - 1) * (f - 1);
                 default: return 1 - (1 - f) * (1 - f);

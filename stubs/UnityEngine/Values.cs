@@ -85,7 +85,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float time => (float)Engine.time;
     }
 
     public enum SystemLanguage { Chinese, ChineseSimplified, ChineseTraditional, English, Japanese }
