@@ -7,10 +7,10 @@ public class BackTomainDo : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        GameFrame.Extend.AddClickUp(gameObject, Ba);
+        GameFrame.Extend.AddClickUp(gameObject, Back);
 	}
 
-    private void Ba(GameObject g)
+    private void Back(GameObject g)
     {
         GameFrame.UIManager.instance.BackToMainDo();
     }

@@ -29,58 +29,58 @@ public class Change4Positions : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Cycles four slots: f goes to s, s to t, t to four, four to f. rotating drops clicks until
-	/// the 0.4s moves end.
+	/// Cycles four slots: first goes to second, second to third, third to fourth, fourth to first.
+	/// rotating drops clicks until the 0.4s moves end.
 	/// </summary>
 	void Rotate(GameObject go){
 		if (rotating) {
 			return;
 		}
 		rotating = true;
-		int f = 1;
-		int s = 2;
-		int t = 3;
-		int four = 4;
+		int first = 1;
+		int second = 2;
+		int third = 3;
+		int fourth = 4;
 		if (go == tars [0]) {
-			f = 74;
-			s = 53;
-			t = 70;
-			four = 68;
+			first = 74;
+			second = 53;
+			third = 70;
+			fourth = 68;
 		} else if (go == tars [1]) {
-			f = 53;
-			s = 41;
-			t = 80;
-			four = 70;
+			first = 53;
+			second = 41;
+			third = 80;
+			fourth = 70;
 		} else if (go == tars [2]) {
-			f = 41;
-			s = 30;
-			t = 12;
-			four = 80;
+			first = 41;
+			second = 30;
+			third = 12;
+			fourth = 80;
 		} else if (go == tars [3]) {
-			f = 30;
-			s = 24;
-			t = 13;
-			four = 12;
+			first = 30;
+			second = 24;
+			third = 13;
+			fourth = 12;
 		} else if (go == tars [4]) {
-			f = 24;
-			s = 3;
-			t = 5;
-			four = 13;
+			first = 24;
+			second = 3;
+			third = 5;
+			fourth = 13;
 		}
-        // Save f's position before it moves, because four must end up there.
-        var fi = this[f].position;
-        this[f].DOMove(this[s].position, .4f);
-        this[s].DOMove(this[t].position, .4f);
-        this[t].DOMove(this[four].position, .4f);
-        this[four].DOMove(fi, .4f).OnKill (()=>{
-            // Keep four's occupant before its entry is overwritten below.
-            Transform ffff = this[four];
-            Debug.Log(this[four].name);
+        // Save first's position before it moves, because fourth must end up there.
+        var firstPos = this[first].position;
+        this[first].DOMove(this[second].position, .4f);
+        this[second].DOMove(this[third].position, .4f);
+        this[third].DOMove(this[fourth].position, .4f);
+        this[fourth].DOMove(firstPos, .4f).OnKill (()=>{
+            // Keep fourth's occupant before its entry is overwritten below.
+            Transform fourthOccupant = this[fourth];
+            Debug.Log(this[fourth].name);
             // This order reads each old occupant before its entry is replaced.
-            trans[index.IndexOf(four)] = this[t];
-            trans[index.IndexOf(t)] = this[s];
-            trans[index.IndexOf(s)] = this[f];
-            trans[index.IndexOf(f)] = ffff;
+            trans[index.IndexOf(fourth)] = this[third];
+            trans[index.IndexOf(third)] = this[second];
+            trans[index.IndexOf(second)] = this[first];
+            trans[index.IndexOf(first)] = fourthOccupant;
 			rotating = false;
 		});
 	}

@@ -10,14 +10,14 @@ public class CheckXsShow : MonoBehaviour {
     {
         for (int i = 0; i < transform.childCount; i++)
         {
-            Transform tt = transform.GetChild(i);
-            if (PlayerPrefs.GetInt(tt.name.Remove(tt.name.Length - 1, 1)) == 6)
+            Transform child = transform.GetChild(i);
+            if (PlayerPrefs.GetInt(child.name.Remove(child.name.Length - 1, 1)) == 6)
             {
-                tt.gameObject.SetActive(true);
+                child.gameObject.SetActive(true);
             }
             else
             {
-                tt.gameObject.SetActive(false);
+                child.gameObject.SetActive(false);
             }
         }
     }

@@ -7,12 +7,12 @@ public class DelayBack : MonoBehaviour
 
     private void Start()
     {
-        StartCoroutine(DelB());
+        StartCoroutine(DelayedBack());
     }
     /// <summary>
     /// Waits one frame plus 0.2s, then calls BackToMainDo.
     /// </summary>
-    IEnumerator DelB()
+    IEnumerator DelayedBack()
     {
         yield return null;
         yield return new WaitForSeconds(.2f);

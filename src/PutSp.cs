@@ -17,13 +17,13 @@ public class PutSp : MonoBehaviour, IPointerClickHandler
     public string des2;
     public void OnPointerClick(PointerEventData eventData)
     {
-        PutT();
+        Put();
     }
     /// <summary>
     /// Reacts only when the selected tool's name equals putName and show is still hidden. Any other
     /// click does nothing, so the load sequence starts once.
     /// </summary>
-    void PutT()
+    void Put()
     {
         if (UIManager.instance.GetCurrentToolName() == putName && !show.activeSelf)
         {
@@ -35,34 +35,34 @@ public class PutSp : MonoBehaviour, IPointerClickHandler
     }
     void Turn()
     {
-        StartCoroutine(TTTT());
+        StartCoroutine(LoadSequence());
     }
     /// <summary>
     /// Loads the scene and removes the tools des1 and des2 if present. Then TimeChange shows for
     /// 1.6s and TimeChangeXS for 2s, giving about 3.6s before bigBlackBG hides and des is
     /// destroyed.
     /// </summary>
-    IEnumerator TTTT()
+    IEnumerator LoadSequence()
     {
         ClickToLoadScene.LoadMain(loadFolderName, loadSceneName);
-        Transform t1 = UIManager.instance.toolRoot.Find(des1);
-        if (t1 != null)
+        Transform tool1 = UIManager.instance.toolRoot.Find(des1);
+        if (tool1 != null)
         {
-            t1.GetComponent<ClickOnTools>().DestoryTool();
+            tool1.GetComponent<ClickOnTools>().DestoryTool();
         }
-        Transform t2 = UIManager.instance.toolRoot.Find(des2);
-        if (t2 != null)
+        Transform tool2 = UIManager.instance.toolRoot.Find(des2);
+        if (tool2 != null)
         {
-            t2.GetComponent<ClickOnTools>().DestoryTool();
+            tool2.GetComponent<ClickOnTools>().DestoryTool();
         }
-        GameObject g3 =Instantiate( Resources.Load("TimeChange")) as GameObject;
+        GameObject timeChange =Instantiate( Resources.Load("TimeChange")) as GameObject;
         yield return new WaitForSeconds(1.6f);
-        GameObject g2 = Instantiate(Resources.Load("TimeChangeXS")) as GameObject;
+        GameObject timeChangeXS = Instantiate(Resources.Load("TimeChangeXS")) as GameObject;
         // TimeChangeXS exists for one frame before TimeChange is removed, so the overlays overlap.
         yield return null;
-        Destroy(g3);
+        Destroy(timeChange);
         yield return new WaitForSeconds(2f);
-        Destroy(g2);
+        Destroy(timeChangeXS);
         yield return null;
         UIManager.instance.bigBlackBG.SetActive(false);
         Destroy(des);

@@ -7,7 +7,7 @@ public class ShowDelaydes : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        StartCoroutine(DDDDD());
+        StartCoroutine(FadeOutAndDestroy());
 
     }
 
@@ -16,7 +16,7 @@ public class ShowDelaydes : MonoBehaviour {
     /// After 2s, starts a 0.6s fade on each direct child's SpriteRenderer, then destroys this
     /// object once the fade has run.
     /// </summary>
-    IEnumerator DDDDD()
+    IEnumerator FadeOutAndDestroy()
     {
         yield return new WaitForSeconds(2);
         foreach(Transform t in transform)

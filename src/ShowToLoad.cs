@@ -7,13 +7,13 @@ public class ShowToLoad : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        StartCoroutine(WWWWW());
+        StartCoroutine(LoadAfterDelay());
     }
     /// <summary>
     /// One second after start, returns to main, adds the TimeChange overlay and loads Z5LeftRoom
     /// from Z5.
     /// </summary>
-    IEnumerator WWWWW()
+    IEnumerator LoadAfterDelay()
     {
         yield return new WaitForSeconds(1);
         UIManager.instance.BackToMainDo();

@@ -9,13 +9,13 @@ public class TxtTypeShowScroe : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		text = GetComponent<Text> ();
-		string a = text.text;
+		string fullText = text.text;
 		text.text = string.Empty;
 		// Retypes the existing text at 0.1s per character, so 30 characters take 3s. show pops in
 		// when typing ends.
-		text.DOText (a, a.Length * .1f, true).OnKill (ShowShow);
+		text.DOText (fullText, fullText.Length * .1f, true).OnKill (PopInShow);
 	}
-	void ShowShow(){
+	void PopInShow(){
 		show.SetActive(true);
 		show.transform.localScale = Vector3.zero;
 		show.transform.DOScale (1, .8f).SetEase(Ease.OutBack);

@@ -21,11 +21,11 @@ public class Z1KeysPut : MonoBehaviour {
         string toolName = UIManager.instance.GetCurrentToolName();
         if (toolName == "Z1_TheKey1" || toolName == "Z1_TheKey2" || toolName == "Z1_TheKey3")
         {
-            foreach (GameObject kk in keys)
+            foreach (GameObject key in keys)
             {
-                if (!kk.activeInHierarchy)
+                if (!key.activeInHierarchy)
                 {
-                    showKey = kk;
+                    showKey = key;
                 }
             }
             // The tool is destroyed at once. The lines below do ShowHide's work immediately.

@@ -14,25 +14,25 @@ public class Z2Shop : AbstractPuzzleSolved
     public GameObject confirm;
     public GameObject choosingK;
     public Transform[] pos;
-    int currePos;
+    int currentPos;
     [Tooltip("0:电池，1：房卡")]
     public int correctIndex;
     public GameObject show;
     // Use this for initialization
     void Start()
     {
-        currePos = 0;
-        Extend.AddClickUp(up,CLickUp);
+        currentPos = 0;
+        Extend.AddClickUp(up,ClickUp);
         Extend.AddClickUp(down, ClickDown);
-        Extend.AddClickUp(confirm, ShopM);
+        Extend.AddClickUp(confirm, ClickConfirm);
     }
 
-    private void CLickUp(GameObject go)
+    private void ClickUp(GameObject go)
     {
         if (go == up)
         {
             SetNextPosIndex();
-            choosingK.transform.position = pos[currePos].position;
+            choosingK.transform.position = pos[currentPos].position;
         }
     }
 
@@ -41,24 +41,24 @@ public class Z2Shop : AbstractPuzzleSolved
         if (o == down)
         {
             SetPreviousIndex();
-            choosingK.transform.position = pos[currePos].position;
+            choosingK.transform.position = pos[currentPos].position;
         }
     }
 
-    private void ShopM(GameObject go)
+    private void ClickConfirm(GameObject go)
     {
         if (go == confirm)
         {
             // Success needs the marker on correctIndex, that index not already stored as
             // "Soloved", and stepsNeed met. The key is per index, so each index solves once.
-            if (currePos == correctIndex && PlayerPrefs.GetString("Z2Shop" + correctIndex) != "Soloved" && GameFrame.Steps.CheckStep(stepsNeed))
+            if (currentPos == correctIndex && PlayerPrefs.GetString("Z2Shop" + correctIndex) != "Soloved" && GameFrame.Steps.CheckStep(stepsNeed))
             {
                 PuzzleSolve();
                 PlayerPrefs.SetString("Z2Shop" + correctIndex, "Soloved");
             }
             else
             {
-                Debug.Log((currePos == correctIndex) + ":" + (PlayerPrefs.GetString("Z2Shop" + correctIndex) != "Soloved") + ":" + GameFrame.Steps.CheckStep(stepsNeed));
+                Debug.Log((currentPos == correctIndex) + ":" + (PlayerPrefs.GetString("Z2Shop" + correctIndex) != "Soloved") + ":" + GameFrame.Steps.CheckStep(stepsNeed));
                 // A failure flashes red in 4 yoyo loops of 0.1s (0.4s), then resets to white even
                 // if the flash is killed early.
                 choosingK.GetComponent<SpriteRenderer>().DOColor(Color.red, .1f).SetLoops(4, LoopType.Yoyo).OnKill(() => { choosingK.GetComponent<SpriteRenderer>().color = Color.white; });
@@ -71,8 +71,8 @@ public class Z2Shop : AbstractPuzzleSolved
     /// </summary>
     void SetNextPosIndex()
     {
-        currePos--;
-        currePos = currePos < 0 ? (pos.Length - 1) : currePos;
+        currentPos--;
+        currentPos = currentPos < 0 ? (pos.Length - 1) : currentPos;
     }
 
     /// <summary>
@@ -80,8 +80,8 @@ public class Z2Shop : AbstractPuzzleSolved
     /// </summary>
     void SetPreviousIndex()
     {
-        currePos++;
-        currePos = currePos > (pos.Length - 1) ? 0 : currePos;
+        currentPos++;
+        currentPos = currentPos > (pos.Length - 1) ? 0 : currentPos;
     }
 
 }

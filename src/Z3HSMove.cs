@@ -24,50 +24,50 @@ public class Z3HSMove : AbstractPuzzleSolved {
         Extend.AddClickUp(clickLeft, Shoot);
         Extend.AddClickUp(clickRight, Shoot);
     }
-    void Shoot(GameObject left)
+    void Shoot(GameObject clicked)
     {
         // The left click casts right from shootPointLeft. The other casts down from shootPointUp.
         // Hits come nearest first.
-        var ss = left == clickLeft ? Physics2D.RaycastAll(shootPointLeft.transform.position, Vector2.right) : Physics2D.RaycastAll(shootPointUp.transform.position, Vector2.down);
+        var hits = clicked == clickLeft ? Physics2D.RaycastAll(shootPointLeft.position, Vector2.right) : Physics2D.RaycastAll(shootPointUp.position, Vector2.down);
         // A line holds at most 9 tagged tiles. A tenth would overrun the array.
         Transform[] moves = new Transform[9];
         Vector3 lastPos = Vector3.zero;
         int count = 0;
-        foreach(RaycastHit2D rh in ss)
+        foreach(RaycastHit2D hit in hits)
         {
-            if (rh.transform.CompareTag("Player"))
+            if (hit.transform.CompareTag("Player"))
             {
                 // The ninth tile's position is where the first tile lands, so a line needs exactly
                 // 9 tiles.
                 if (count == 8)
                 {
-                    lastPos = rh.transform.position;
+                    lastPos = hit.transform.position;
                 }
-                moves[count] = rh.transform;
-                if (left == clickLeft)
+                moves[count] = hit.transform;
+                if (clicked == clickLeft)
                 {
                     if (count == 0)
                     {
                         // The first tile slides 1.8 units left (3.5 up for a column) and then
                         // jumps to lastPos.
-                        rh.transform.DOMoveX(rh.transform.position.x - 1.8f, 0.1f);
+                        hit.transform.DOMoveX(hit.transform.position.x - 1.8f, 0.1f);
                     }
                     else
                     {
                         // Each later tile moves to its predecessor's spot, read in the same frame
                         // before any tween has moved it.
-                        rh.transform.DOMoveX(moves[count - 1].transform.position.x, 0.1f);
+                        hit.transform.DOMoveX(moves[count - 1].position.x, 0.1f);
                     }
                 }
                 else
                 {
                     if (count == 0)
                     {
-                        rh.transform.DOMoveY(rh.transform.position.y + 3.5f, 0.1f);
+                        hit.transform.DOMoveY(hit.transform.position.y + 3.5f, 0.1f);
                     }
                     else
                     {
-                        rh.transform.DOMoveY(moves[count - 1].transform.position.y, 0.1f);
+                        hit.transform.DOMoveY(moves[count - 1].position.y, 0.1f);
                     }
                 }
                 count++;
@@ -76,10 +76,10 @@ public class Z3HSMove : AbstractPuzzleSolved {
         // After the 0.1s tweens, the first tile snaps to lastPos, then the pattern is checked.
         StartCoroutine(RollWait (()=> { moves[0].position = lastPos; }));
     }
-    IEnumerator RollWait(System.Action ac)
+    IEnumerator RollWait(System.Action action)
     {
         yield return new WaitForSeconds(0.1f);
-        ac();
+        action();
         CheckCorrect();
     }
     /// <summary>
