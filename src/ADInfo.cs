@@ -6,7 +6,7 @@ using UnityEngine;
 public class ADInfo : ScriptableObject
 {
 
-    #region Singlton
+    #region Singleton
 
     /// <summary>
     /// Cached after the first successful load.

@@ -30,24 +30,24 @@ public class NowShowADPanel : MonoBehaviour
 
         // Grows to full size over 0.4 s with an overshoot, starting from whatever scale the prefab
         // root has.
-        root.DOScale(new Vector3(1f, 1f, 1f), 0.4f).SetEase(Ease.OutBack);
+        root.DOScale(Vector3.one, 0.4f).SetEase(Ease.OutBack);
 
         // Both buttons go to Click, which tells them apart by transform.
         NewEventInterface.AddOnEvent(removeAD_btn, Click, "onClick");
         NewEventInterface.AddOnEvent(lookBtn, Click, "onClick");
         //taitl ＆ miaoshu
 
-        root.Find("taitl").GetComponent<Text>().text = gettaitl();
-        root.Find("miaoshu").GetComponent<Text>().text = gettaitl1();
+        root.Find("taitl").GetComponent<Text>().text = GetTitle();
+        root.Find("miaoshu").GetComponent<Text>().text = GetDescription();
 
         // Child names must match the prefab. A renamed child makes Find return null and this line
         // throws.
-        root.Find("121").GetComponent<Text>().text = gettaitl3();
-        root.Find("removeAD/Text").GetComponent<Text>().text = gettaitl4();
-        root.Find("lookBtn/Text").GetComponent<Text>().text = gettaitl2();
+        root.Find("121").GetComponent<Text>().text = GetThanksText();
+        root.Find("removeAD/Text").GetComponent<Text>().text = GetRemoveADText();
+        root.Find("lookBtn/Text").GetComponent<Text>().text = GetWatchText();
     }
 
-    string gettaitl()
+    string GetTitle()
     {
         if (sl == SystemLanguage.ChineseSimplified || sl == SystemLanguage.ChineseTraditional || sl == SystemLanguage.Chinese)
             return "即将播放广告了！";
@@ -56,7 +56,7 @@ public class NowShowADPanel : MonoBehaviour
         return "The advertising is going to be played!";
     }
 
-    string gettaitl1()
+    string GetDescription()
     {
         if (sl == SystemLanguage.ChineseSimplified || sl == SystemLanguage.ChineseTraditional || sl == SystemLanguage.Chinese)
             return "亲爱的玩家！我们即将为您插播一条广告，广告是我们的收入来源，点击观看按钮后播放广告并继续游戏！";
@@ -65,7 +65,7 @@ public class NowShowADPanel : MonoBehaviour
         return "Dear player! We are going to insert an advertisement for you. Advertising is our source of income. After clicking the watch button, play the ad and continue the game.";
     }
 
-    string gettaitl2()
+    string GetWatchText()
     {
         if (sl == SystemLanguage.ChineseSimplified || sl == SystemLanguage.ChineseTraditional || sl == SystemLanguage.Chinese)
             return "观看";
@@ -74,7 +74,7 @@ public class NowShowADPanel : MonoBehaviour
         return "watch";
     }
 
-    string gettaitl3()
+    string GetThanksText()
     {
         if (sl == SystemLanguage.ChineseSimplified || sl == SystemLanguage.ChineseTraditional || sl == SystemLanguage.Chinese)
             return "感谢您的支持和理解";
@@ -83,7 +83,7 @@ public class NowShowADPanel : MonoBehaviour
         return "Thank you for your support and understanding";
     }
 
-    string gettaitl4()
+    string GetRemoveADText()
     {
         if (sl == SystemLanguage.ChineseSimplified || sl == SystemLanguage.ChineseTraditional || sl == SystemLanguage.Chinese)
             return "去除广告";
@@ -118,7 +118,7 @@ public class NowShowADPanel : MonoBehaviour
         else if (tr == removeAD_btn)
         {
             // The shop is parented to this panel, so it is destroyed together with it.
-            GameObject obj = Instantiate(Resources.Load<GameObject>("UIRes/ShopPanel"), transform, false);
+            Instantiate(Resources.Load<GameObject>("UIRes/ShopPanel"), transform, false);
         }
     }
     public void close()

@@ -41,7 +41,7 @@ namespace GameFrame
             UpdateExplainText();
         }
 
-        private void ClickWatchVedio(int counts)
+        private void ClickWatchVideo(int counts)
         {
             SoundsManager.PLaySound_Bubble();
             UpdateCountText();
