@@ -48,12 +48,12 @@ public class PutSp : MonoBehaviour, IPointerClickHandler
         Transform tool1 = UIManager.instance.toolRoot.Find(des1);
         if (tool1 != null)
         {
-            tool1.GetComponent<ClickOnTools>().DestoryTool();
+            tool1.GetComponent<ClickOnTools>().DestroyTool();
         }
         Transform tool2 = UIManager.instance.toolRoot.Find(des2);
         if (tool2 != null)
         {
-            tool2.GetComponent<ClickOnTools>().DestoryTool();
+            tool2.GetComponent<ClickOnTools>().DestroyTool();
         }
         GameObject timeChange =Instantiate( Resources.Load("TimeChange")) as GameObject;
         yield return new WaitForSeconds(1.6f);

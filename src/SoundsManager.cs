@@ -65,7 +65,7 @@ public class SoundsManager : MonoBehaviour {
 		}
 		instance.GetComponent<AudioSource> ().PlayOneShot (instance.RealOpenDoor);
 	}
-	public static void Play_PuzlleSolve(){
+	public static void Play_PuzzleSolve(){
 		if (instance == null) {
 			return;
 		}
@@ -118,7 +118,7 @@ public class SoundsManager : MonoBehaviour {
 		instance.GetComponent<AudioSource> ().PlayOneShot (instance.Back,instance.gameSound);
 	}
 	/// <summary>
-	/// Plays the puzzleSolve clip, the same as Play_PuzlleSolve, but scaled by gameSound.
+	/// Plays the puzzleSolve clip, the same as Play_PuzzleSolve, but scaled by gameSound.
 	/// </summary>
 	public static void PlaySound_OpenDoor(){
 		if (instance == null) {
@@ -133,7 +133,7 @@ public class SoundsManager : MonoBehaviour {
 		instance.GetComponent<AudioSource> ().PlayOneShot (instance.Congratulations,instance.gameSound);
 		print ("con");
 	}
-	public static void PLaySound_Bubble(){
+	public static void PlaySound_Bubble(){
 		if (instance == null) {
 			return;
 		} 
@@ -142,7 +142,7 @@ public class SoundsManager : MonoBehaviour {
 	/// <summary>
 	/// strength is the PlayOneShot volume scale for any clip passed in.
 	/// </summary>
-	public static void PlayAClicp(AudioClip au,float strength){
+	public static void PlayAClip(AudioClip au,float strength){
 		if (instance == null) {
 			return;
 		} 

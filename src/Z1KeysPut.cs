@@ -30,7 +30,7 @@ public class Z1KeysPut : MonoBehaviour {
             }
             // The tool is destroyed at once. The lines below do ShowHide's work immediately.
             UIManager.instance.choosingTool.GetComponent<ClickOnTools>().UseTool(transform.position, Vector3.zero,ShowHide);
-            UIManager.instance.choosingTool.GetComponent<ClickOnTools>().DestoryTool();
+            UIManager.instance.choosingTool.GetComponent<ClickOnTools>().DestroyTool();
             showKey.SetActive(true);
             // The placed key is marked 6 and this slot -6.
             PlayerPrefs.SetInt(showKey.name, 6);

@@ -127,7 +127,7 @@ public class FrameTests
         Engine.Wait(0.5f);
         Assert.True(used);
         Assert.Equal(1, key.GetComponent<ClickOnTools>().useTimes);
-        key.GetComponent<ClickOnTools>().DestoryTool();
+        key.GetComponent<ClickOnTools>().DestroyTool();
         Engine.Frame(0);
         Assert.Equal(0, key.childCount);
         for (int i = 0; i < 5; i++) UIManager.InitTool("Z1_TheKey2", 1);

@@ -14,7 +14,7 @@ namespace GameFrame
         /// </summary>
         public void PuzzleSolve()
         {
-            SoundsManager.Play_PuzlleSolve();
+            SoundsManager.Play_PuzzleSolve();
             foreach (GameObject obj in solvedShow)
             {
                 if (obj == null) continue;

@@ -56,7 +56,7 @@ namespace GameFrame
             });
         }
 
-        public void DestoryTool()
+        public void DestroyTool()
         {
             if (UIManager.instance.choosingTool == transform)
             {

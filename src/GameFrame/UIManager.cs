@@ -65,7 +65,7 @@ namespace GameFrame
         public Sprite choosingToolSprite;//显示的时候用的!
         private GameObject nowShowAD;
 
-        private Coroutine optionsCorourtine;
+        private Coroutine optionsCoroutine;
 
         //控制广告条出现的频率，若超过频率则会出现插屏
         public int showIntersectTime = 500;//500秒则发送
@@ -89,7 +89,7 @@ namespace GameFrame
             SetBlackBGButton();//置灰关闭方法
             UpdateGoldCount();
             SetUnityADButton();//设置unityAD看金币的按钮
-            optionsCorourtine = StartCoroutine(HideOptionCoroutine());//开始计时
+            optionsCoroutine = StartCoroutine(HideOptionCoroutine());//开始计时
         }
 
         private void timer()
@@ -128,7 +128,7 @@ namespace GameFrame
 
             showNowPlayADPanel(cb);
         }
-        private IEnumerator aotoClose()
+        private IEnumerator autoClose()
         {
             yield return new WaitForSeconds(3f);
             adshowTip.gameObject.SetActive(false);
@@ -259,10 +259,10 @@ namespace GameFrame
         {
             UpdateGoldCount();
             // Restarts the 3-second auto-hide each time the options are shown.
-            if (optionsCorourtine != null)
+            if (optionsCoroutine != null)
             {
-                StopCoroutine(optionsCorourtine);
-                optionsCorourtine = StartCoroutine(HideOptionCoroutine());
+                StopCoroutine(optionsCoroutine);
+                optionsCoroutine = StartCoroutine(HideOptionCoroutine());
             }
             // Must come before SetActive(true): killing a running hide tween fires its OnKill,
             // which deactivates the content.
@@ -446,7 +446,7 @@ namespace GameFrame
 
         public static void ScaleToBig(Transform tr)
         {
-            SoundsManager.PLaySound_Bubble();
+            SoundsManager.PlaySound_Bubble();
             // The previous panel shrinks and is then destroyed. oldTr is captured because
             // currentOpenPanel is replaced below, before that tween ends. Passing in the already
             // open transform skips this.
@@ -510,11 +510,11 @@ namespace GameFrame
 
         public static Transform InitTool(string toolName, int useTimes, string readName = null)
         {
-            Transform toolTramsform = GetEmptyGrid();
-            toolTramsform.name = toolName;
-            GameObject pic = Instantiate(Resources.Load<GameObject>("UIRes/ToolPic"), toolTramsform, false);
+            Transform toolTransform = GetEmptyGrid();
+            toolTransform.name = toolName;
+            GameObject pic = Instantiate(Resources.Load<GameObject>("UIRes/ToolPic"), toolTransform, false);
             pic.name = "ToolPic";
-            ClickOnTools setInfo = toolTramsform.GetComponent<ClickOnTools>();
+            ClickOnTools setInfo = toolTransform.GetComponent<ClickOnTools>();
             setInfo.useTimes = useTimes;
             setInfo.SetPicSprite(toolName);
             // An empty or null readName falls back to toolName.
@@ -526,7 +526,7 @@ namespace GameFrame
             {
                 setInfo.readName = toolName;
             }
-            GameObject read = Instantiate(Resources.Load<GameObject>("UIRes/ReadTool"), toolTramsform, false);
+            GameObject read = Instantiate(Resources.Load<GameObject>("UIRes/ReadTool"), toolTransform, false);
             read.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 if (instance.isFree)
@@ -534,7 +534,7 @@ namespace GameFrame
                     ShowToolPanel(toolName);
                 }
             });
-            return toolTramsform;
+            return toolTransform;
         }
         /// <summary>
         /// The real picture is hidden while a copy grows to 1.6 over 0.2 s and then flies in 0.4 s
@@ -544,8 +544,8 @@ namespace GameFrame
         {
             Transform toolInited = InitTool(toolName, useTime, readName);
             GameObject pic = toolInited.Find("ToolPic").gameObject;
-            GameObject pic2 = Instantiate(pic.gameObject, instance.totalPanel, false);
-            pic.gameObject.SetActive(false);
+            GameObject pic2 = Instantiate(pic, instance.totalPanel, false);
+            pic.SetActive(false);
             pic2.transform.position = position;
             pic2.transform.DOScale(1.6f, 0.2f).OnComplete(delegate ()
             {

@@ -43,7 +43,7 @@ namespace GameFrame
 
         private void ClickWatchVideo(int counts)
         {
-            SoundsManager.PLaySound_Bubble();
+            SoundsManager.PlaySound_Bubble();
             UpdateCountText();
         }
 
