@@ -28,11 +28,11 @@ public class NetworkManager
             using var response = (HttpWebResponse)(await Task.Factory.FromAsync<WebResponse>(request.BeginGetResponse, request.EndGetResponse, null));
             if (response.StatusCode == HttpStatusCode.OK)
             {
-                string todaysDates = response.Headers["date"];
+                string dateHeader = response.Headers["date"];
                 // The Date header is parsed with InvariantCulture so English day and month names
                 // match on any device culture. AssumeUniversal reads it as UTC and returns it
                 // converted to local time.
-                dateTime = DateTime.ParseExact(todaysDates, "ddd, dd MMM yyyy HH:mm:ss 'GMT'", System.Globalization.CultureInfo.InvariantCulture.DateTimeFormat, System.Globalization.DateTimeStyles.AssumeUniversal);
+                dateTime = DateTime.ParseExact(dateHeader, "ddd, dd MMM yyyy HH:mm:ss 'GMT'", System.Globalization.CultureInfo.InvariantCulture.DateTimeFormat, System.Globalization.DateTimeStyles.AssumeUniversal);
             }
             else
             {
@@ -45,8 +45,8 @@ public class NetworkManager
 
                 // The epoch is shifted to local time so this branch also yields local time. For
                 // example, a body ending in "1500" gives the epoch plus 1.5 seconds.
-                DateTime utc = System.TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-                dateTime = utc.AddMilliseconds(Convert.ToDouble(raw_time));
+                DateTime epoch = System.TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
+                dateTime = epoch.AddMilliseconds(Convert.ToDouble(raw_time));
             }
             return dateTime;
         }
@@ -106,7 +106,7 @@ public class NetworkManager
                 // Takes the third child of the first query element, so it depends on the element
                 // order of the reply. A missing element throws and the method returns an empty
                 // string.
-                result = xmlDoc.GetElementsByTagName("query").Item(0).ChildNodes[2].InnerText.ToString();
+                result = xmlDoc.GetElementsByTagName("query").Item(0).ChildNodes[2].InnerText;
             }
             return result;
         }
